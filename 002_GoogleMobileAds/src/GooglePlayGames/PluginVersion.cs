@@ -1,0 +1,14 @@
+namespace GooglePlayGames
+{
+    /// <summary>
+    /// Version constants for the games plugin, kept as compile-time values.
+    /// </summary>
+    public class PluginVersion
+    {
+        public const int VersionInt = 2306;
+
+        public const string VersionString = "0.9.02";
+
+        public const long MinGmsCoreVersionCode = 4452000;
+    }
+}
