@@ -21,15 +21,30 @@ public class GameBillingManager : MonoBehaviour
 	{
 		if(ListnersAdded)
 			return;
+		BillingStore.PurchaseAnswered += OnPurchaseAnswered;
+		ListnersAdded = true;
+		_isInited = true;
 	}
 	
 	public static void purchase(string SKU)
 	{
-		return;
+		BillingStore.Purchase(SKU);
 	}
 	
 	/// <summary>
-	/// Stays false, since nothing in this class sets _isInited.
+	/// A paid NO_ADS removes the ads and saves it.
+	/// </summary>
+	private static void OnPurchaseAnswered(string SKU, bool paid)
+	{
+		if(paid && SKU == NO_ADS)
+		{
+			GlobalManager.instance.AdsRemoved = true;
+			NoAds.EnableAdsRemoved();
+		}
+	}
+	
+	/// <summary>
+	/// True once init has registered with the store.
 	/// </summary>
 	public static bool isInited {
 		get {

@@ -51,7 +51,7 @@ public class GlobalManager : MonoBehaviour
 	public int UnlockCharLevel;
 	
 	public int gamePlayedCount = 0;
-	public int nbPlayedAds;
+	public int nbPlayedAds = 3;
 	
 	//Players
 	public List<GameObject> Players;
@@ -328,6 +328,7 @@ public class GlobalManager : MonoBehaviour
 	
 	public static IEnumerator ShowAd(string mode) {
         
+        MonoSingleton<GameServicesLib>.instance.ShowInterstitial();
         yield return 0;
 		
 	}

@@ -1,0 +1,7 @@
+// Stand-in for the Google Play Games plug-in's types that the commit's delegates name.
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    public class TurnBasedMatch { }
+
+    public class Invitation { }
+}
