@@ -53,7 +53,6 @@ namespace UnityEngine
             Time.timeScale = 1;
             Input.Clear();
             Application.platform = RuntimePlatform.LinuxPlayer;
-            Application.reachability = null;
             Application.loadedLevelName = null;
             Application.openedURLs.Clear();
             Social.reportedScores.Clear();
