@@ -81,7 +81,7 @@ public class JobTests : GameTest
         Do("wait 3");
         Assert.Equal(1, Level.Score);
         Assert.True(junk == null);
-        Assert.Contains("Explosion(Clone)", string.Join(",", EngineLoop.Objects.Select(o => o.name)) + Log);
+        Assert.True(Exists("Explosion(Clone)"));
     }
 
     [Fact]
@@ -291,13 +291,13 @@ public class JobTests : GameTest
         Do("wait 2.5");
         Assert.True(dog == null);
 
-        GameObject grave = Spawn(Level._playerScript.Graveyard, new Vector3(-2, 0, 0));
+        ToGraveYard grave = Spawn(Level._playerScript.Graveyard, new Vector3(-2, 0, 0)).GetComponent<ToGraveYard>();
+        GameObject tomb = Spawn(grave.Tombe, new Vector3(2, 0, 0));
         Do("wait 0.2");
-        Assert.True(grave.transform.position.y > 0);
+        Assert.True(grave.transform.position.y > 0 && tomb.transform.position.y > 0);
         Do("wait 2");
-        GameObject tomb = GameObject.Find("Tomb(Clone)");
-        Assert.True(grave == null && tomb != null);
-        Assert.True(tomb.GetComponent<Rigidbody2D>().velocity.y != 0 || tomb.transform.position.y > -1.0f);
+        Assert.True(grave == null);
+        Assert.Contains(EngineLoop.Objects, o => o.name == "Tomb(Clone)" && o.transform.position.x < -1);
 
         GameObject explosion = Spawn(Level._playerScript.Explosion, Vector3.zero);
         Do("wait 0.1");
