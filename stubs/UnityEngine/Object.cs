@@ -192,8 +192,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-
         internal virtual Component CloneFor(GameObject go)
         {
             var copy = (Component)MemberwiseClone();
