@@ -263,6 +263,16 @@ public class JobTests : GameTest
         Assert.Equal(1, Log.Split("ShowRank").Length - 1);
         Do("wait 1", "click Bt_Rank");
         Assert.Equal(2, Log.Split("ShowRank").Length - 1);
+
+        BtGUi rank = Find<BtGUi>("Bt_Rank");
+        rank.transform.localScale = new Vector3(0.8f, 0.4f, 1);
+        rank.Start();
+        rank.hideAfter = true;
+        Do("wait 1", "click Bt_Rank");
+        Assert.Equal(0.4f, rank.transform.localScale.y, 3);
+        rank.gameObject.SetActive(true);
+        Do("click Bt_Rank");
+        Assert.Equal(4, Log.Split("ShowRank").Length - 1);
     }
 
     [Fact]

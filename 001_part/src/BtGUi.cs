@@ -18,6 +18,7 @@ public class BtGUi : MonoBehaviour
     private bool hasClicked;
     private float scaledDown;
     private float baseSale;
+    private float baseSaleY;
     private Camera cam;
     public bool NoAnimated = false;
 
@@ -35,9 +36,9 @@ public class BtGUi : MonoBehaviour
             .GetComponent(typeof(Camera)) as Camera;
         snd = GameObject.Find("SonClick")
             .GetComponent(typeof(AudioSource)) as AudioSource;
-        // The x scale is the restore target for both axes, so a button whose x and y scales differ
-        // becomes square after a click.
+        // The starting scales are the restore targets of each axis.
         baseSale = transform.localScale.x;
+        baseSaleY = transform.localScale.y;
         // The shrink step is a tenth of the starting x scale; with a scale of 2, a click shrinks
         // to 1.8 and then restores to 2.
         scaledDown = transform.localScale.x / 10;
@@ -94,7 +95,7 @@ public class BtGUi : MonoBehaviour
         restoreX.x = baseSale;
         transform.localScale = restoreX;
         Vector3 restoreY = transform.localScale;
-        restoreY.y = baseSale;
+        restoreY.y = baseSaleY;
         transform.localScale = restoreY;
     }
     
@@ -115,7 +116,7 @@ public class BtGUi : MonoBehaviour
             
             scaleX.x = restoredX;
             transform.localScale = scaleX;
-            float restoredY = baseSale;
+            float restoredY = baseSaleY;
             
             Vector3 scaleY = transform.localScale;
             
@@ -129,8 +130,9 @@ public class BtGUi : MonoBehaviour
         else Manager.SendMessage(action,Param);
         if ( hideAfter ) {
             // This wait object is created but never yielded, so the deactivation below runs in the
-            // same frame as the message.
+            // same frame as the message. Deactivation stops canClickAgain, so the lock is cleared here.
             new WaitForSeconds(0.5f);
+            hasClicked = false;
             gameObject.SetActive(false);
         }
     }
