@@ -53,6 +53,12 @@ public class JobTests : GameTest
         Assert.Equal(-1, player.transform.localScale.x);
         Do("wait 1", "hold up 0.1");
         Assert.True(player.anim.GetBool("Jumping") && player.GetComponent<Rigidbody2D>().velocity.y > 1);
+
+        var coin = new GameObject("Coin") { tag = "Coin" };
+        coin.transform.position = player.transform.position;
+        coin.AddComponent<BoxCollider2D>().isTrigger = true;
+        Do("wait 0.1");
+        Assert.True(coin == null);
     }
 
     [Fact]

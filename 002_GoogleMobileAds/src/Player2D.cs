@@ -155,7 +155,7 @@ public class Player2D : MonoBehaviour {
     	gameObject.SetActive(false);                         
     }
     
-    void OnTriggerEnter(Collider other) {
+    void OnTriggerEnter2D(Collider2D other) {
         if(other.tag == "Coin") Destroy(other.gameObject);
     }
     

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): plain box physics. A collider's box is its
 // transform's position and scale; bodies fall by gravity and forces, land on colliders that have
-// no Rigidbody2D, and send OnCollisionEnter2D when two boxes start to touch.
+// no Rigidbody2D, and send OnCollisionEnter2D (OnTriggerEnter2D with a trigger) when two boxes
+// start to touch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,6 +52,7 @@ namespace UnityEngine
     {
         /// <summary>How much of its speed a body keeps when it lands (its physics material's).</summary>
         public float bounciness;
+        public bool isTrigger;
     }
 
     public class BoxCollider2D : Collider2D { }
@@ -157,7 +159,7 @@ namespace UnityEngine
                 if ((object)own == null || body.velocity.y > 0) continue;
                 foreach (Collider2D ground in colliders)
                 {
-                    if (ground == own || ground.GetComponent<Rigidbody2D>() != null || !Touch(own, ground, 0)) continue;
+                    if (ground == own || ground.isTrigger || own.isTrigger || ground.GetComponent<Rigidbody2D>() != null || !Touch(own, ground, 0)) continue;
                     Vector3 min, max;
                     ground.Box(out min, out max);
                     if (bottom < max.y - Contact) continue;
@@ -181,6 +183,12 @@ namespace UnityEngine
             touching = now;
             foreach (var pair in entered)
             {
+                if (pair.Item1.isTrigger || pair.Item2.isTrigger)
+                {
+                    pair.Item1.gameObject.Send("OnTriggerEnter2D", pair.Item2, true);
+                    pair.Item2.gameObject.Send("OnTriggerEnter2D", pair.Item1, true);
+                    continue;
+                }
                 pair.Item1.gameObject.Send("OnCollisionEnter2D", new Collision2D { gameObject = pair.Item2.gameObject }, true);
                 pair.Item2.gameObject.Send("OnCollisionEnter2D", new Collision2D { gameObject = pair.Item1.gameObject }, true);
             }
