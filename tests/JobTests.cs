@@ -162,6 +162,9 @@ public class JobTests : GameTest
         Assert.True(old == null);
         Assert.Equal(1, ES2.Load<int>("PlayerChoice"));
         Assert.False(Find<Camera>("ShopCamera").enabled);
+
+        Do("click Bt_Play", "click Bt_Shop", "click Bt_CloseShop");
+        Assert.True(Find<Camera>("Main Camera").enabled && !Find<Camera>("ShopCamera").enabled);
     }
 
     [Fact]

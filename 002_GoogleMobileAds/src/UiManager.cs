@@ -141,7 +141,7 @@ public class UiManager : MonoBehaviour
 	}
 	void EnableUiPanelBtns(bool active)
 	{
-		GameObject PlayBt = GameObject.Find("Bt_Play");
+		GameObject PlayBt = this.PlayBt.gameObject;
 		PlayBt.GetComponent<BtGUi>().enabled = active;
 		Transform Panel = GameObject.Find ("Boutons").transform;
 		for(int i=0;i<Panel.childCount;i++)
