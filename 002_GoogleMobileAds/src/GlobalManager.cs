@@ -19,7 +19,7 @@ public class GlobalManager : MonoBehaviour
         {
 			if (_instance == null)
             {
-				_instance = new GlobalManager();
+				_instance = new GameObject("GlobalManager").AddComponent<GlobalManager>();
 			}
 			return _instance;
 		}
