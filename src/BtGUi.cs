@@ -17,8 +17,8 @@ public class BtGUi : MonoBehaviour
     private AudioSource snd;
     private bool hasClicked;
     private float scaledDown;
-    private float baseSale;
-    private float baseSaleY;
+    private float baseScale;
+    private float baseScaleY;
     private Camera cam;
     public bool NoAnimated = false;
 
@@ -27,18 +27,18 @@ public class BtGUi : MonoBehaviour
         Manager = GameObject.Find(ManagerName);
         if ( MainCam )
             cam = GameObject.Find("Main Camera")
-            .GetComponent(typeof(Camera)) as Camera;
+            .GetComponent<Camera>();
         else if ( CameraName != string.Empty )
             cam = GameObject.Find(CameraName)
-            .GetComponent(typeof(Camera)) as Camera;
+            .GetComponent<Camera>();
         else
         cam = GameObject.Find("UiCamera")
-            .GetComponent(typeof(Camera)) as Camera;
+            .GetComponent<Camera>();
         snd = GameObject.Find("SonClick")
-            .GetComponent(typeof(AudioSource)) as AudioSource;
+            .GetComponent<AudioSource>();
         // The starting scales are the restore targets of each axis.
-        baseSale = transform.localScale.x;
-        baseSaleY = transform.localScale.y;
+        baseScale = transform.localScale.x;
+        baseScaleY = transform.localScale.y;
         // The shrink step is a tenth of the starting x scale; with a scale of 2, a click shrinks
         // to 1.8 and then restores to 2.
         scaledDown = transform.localScale.x / 10;
@@ -82,20 +82,18 @@ public class BtGUi : MonoBehaviour
     public virtual IEnumerator pop()
     {
         // Shrinks by the same absolute amount on both axes.
-        float shrunkX = transform.localScale.x - scaledDown;
         Vector3 shrinkX = transform.localScale;
-        shrinkX.x = shrunkX;
+        shrinkX.x -= scaledDown;
         transform.localScale = shrinkX;
-        float shrunkY = transform.localScale.y - scaledDown;
         Vector3 shrinkY = transform.localScale;
-        shrinkY.y = shrunkY;
+        shrinkY.y -= scaledDown;
         transform.localScale = shrinkY;
         yield return new WaitForSeconds(0.25f);
         Vector3 restoreX = transform.localScale;
-        restoreX.x = baseSale;
+        restoreX.x = baseScale;
         transform.localScale = restoreX;
         Vector3 restoreY = transform.localScale;
-        restoreY.y = baseSaleY;
+        restoreY.y = baseScaleY;
         transform.localScale = restoreY;
     }
     
@@ -106,21 +104,12 @@ public class BtGUi : MonoBehaviour
             hasClicked = false;
         yield return new WaitForSeconds(0.25f);
         StartCoroutine(canClickAgain());
-        if ( NoAnimated )
-            {
-        }
-        else {
-            float restoredX = baseSale;
-            
+        if ( !NoAnimated ) {
             Vector3 scaleX = transform.localScale;
-            
-            scaleX.x = restoredX;
+            scaleX.x = baseScale;
             transform.localScale = scaleX;
-            float restoredY = baseSaleY;
-            
             Vector3 scaleY = transform.localScale;
-            
-            scaleY.y = restoredY;
+            scaleY.y = baseScaleY;
             transform.localScale = scaleY;
         }
         // An empty Param sends the message with no argument; any other value, even whitespace, is
@@ -145,27 +134,16 @@ public class BtGUi : MonoBehaviour
             // waits only start counting once time runs again.
             if ( (shouldSetTime) )
                 Time.timeScale = 1;
-            if ( NoAnimated )
-                {
-            }
-            else {
-                float shrunkX = transform.localScale.x - scaledDown;
-                
+            if ( !NoAnimated ) {
                 Vector3 scaleX = transform.localScale;
-                
-                scaleX.x = shrunkX;
+                scaleX.x -= scaledDown;
                 transform.localScale = scaleX;
-                float shrunkY = transform.localScale.y - scaledDown;
-                
                 Vector3 scaleY = transform.localScale;
-                
-                scaleY.y = shrunkY;
+                scaleY.y -= scaledDown;
                 transform.localScale = scaleY;
             }
             hasClicked = true;
             StartCoroutine(rescale());
         }
     }
-    
-    public virtual void Main() { }
 }
