@@ -298,16 +298,15 @@ public class GlobalManager : MonoBehaviour
 		// Needs a "LevelManager" object in the scene. The old player is destroyed before the new
 		// one takes its place.
 		var levelManager = GameObject.Find("LevelManager").GetComponent<LevelManager>();
-		GameObject previousPlayer = levelManager._Player;
-		if(previousPlayer != null)
+		if(levelManager._Player != null)
 		{
-			Destroy(GameObject.Find("LevelManager").GetComponent<LevelManager>()._Player);
+			Destroy(levelManager._Player);
 		}
 		
 		GameObject Player = (GameObject)  Instantiate(Players[num],Vector3.zero,Quaternion.identity);
 		
-		GameObject.Find("LevelManager").GetComponent<LevelManager>()._Player = Player;
-		GameObject.Find("LevelManager").GetComponent<LevelManager>()._playerScript = Player.GetComponent<Player2D>();
+		levelManager._Player = Player;
+		levelManager._playerScript = Player.GetComponent<Player2D>();
 		
 		SaveData("PlayerChoice");
 	}

@@ -73,18 +73,18 @@ public class UiManager : MonoBehaviour
 			{
 				GlobalManager.instance.UnlockCharLevel = ES2.Load <int>("UnlockCharLevel");
 				
-				GameObject LockTickets = GameObject.Find ("Lock_perso"+i);
+				GameObject lockIcon = GameObject.Find ("Lock_perso"+i);
 				
-				GameObject ChecKTickets = GameObject.Find ("Check_perso"+i);
+				GameObject checkIcon = GameObject.Find ("Check_perso"+i);
 				
 				if(i != GlobalManager.instance.PlayerChoice+1)
 				{
-					ChecKTickets.GetComponent<SpriteRenderer>().enabled = false;
+					checkIcon.GetComponent<SpriteRenderer>().enabled = false;
 					
 				}
 				else
 				{
-					ChecKTickets.GetComponent<SpriteRenderer>().enabled = true;
+					checkIcon.GetComponent<SpriteRenderer>().enabled = true;
 					
 					
 				}
@@ -93,13 +93,13 @@ public class UiManager : MonoBehaviour
 				// and a disabled button so it cannot be picked.
 				if(i <= GlobalManager.instance.UnlockCharLevel)
 				{
-					LockTickets.GetComponent<SpriteRenderer>().enabled = false;
-					ChecKTickets.transform.parent.gameObject.GetComponent<BtGUi>().enabled = true;
+					lockIcon.GetComponent<SpriteRenderer>().enabled = false;
+					checkIcon.transform.parent.gameObject.GetComponent<BtGUi>().enabled = true;
 				}
 				else
 				{
-					LockTickets.GetComponent<SpriteRenderer>().enabled = true;
-					ChecKTickets.transform.parent.gameObject.GetComponent<BtGUi>().enabled = false;
+					lockIcon.GetComponent<SpriteRenderer>().enabled = true;
+					checkIcon.transform.parent.gameObject.GetComponent<BtGUi>().enabled = false;
 				}
 				
 			}
@@ -141,15 +141,14 @@ public class UiManager : MonoBehaviour
 	}
 	void EnableUiPanelBtns(bool active)
 	{
-		GameObject PlayBt = this.PlayBt.gameObject;
 		PlayBt.GetComponent<BtGUi>().enabled = active;
-		Transform Panel = GameObject.Find ("Boutons").transform;
-		for(int i=0;i<Panel.childCount;i++)
+		Transform buttons = GameObject.Find ("Boutons").transform;
+		for(int i=0;i<buttons.childCount;i++)
 		{
 			// Children without a BtGUi are skipped.
-			if(Panel.GetChild(i).GetComponent<BtGUi>() != null)
+			if(buttons.GetChild(i).GetComponent<BtGUi>() != null)
 			{
-				Panel.GetChild(i).GetComponent<BtGUi>().enabled = active;
+				buttons.GetChild(i).GetComponent<BtGUi>().enabled = active;
 			}
 		}
 
@@ -157,13 +156,13 @@ public class UiManager : MonoBehaviour
 
 	void EnableShopBtns(bool active)
 	{
-		Transform Panel = GameObject.Find ("Shop").transform;
+		Transform shop = GameObject.Find ("Shop").transform;
 
-		for(int i=0;i<Panel.childCount;i++)
+		for(int i=0;i<shop.childCount;i++)
 		{
-			if(Panel.GetChild(i).GetComponent<BtGUi>() != null)
+			if(shop.GetChild(i).GetComponent<BtGUi>() != null)
 			{
-				Panel.GetChild(i).GetComponent<BtGUi>().enabled = active;
+				shop.GetChild(i).GetComponent<BtGUi>().enabled = active;
 			}
 		}
 	}
