@@ -88,9 +88,9 @@ public class ButtonActionManager : MonoBehaviour
     /// <summary>
     /// The score is kept as text and put into the share messages unchanged.
     /// </summary>
-    public void SetScoreToPost(string stp)
+    public void SetScoreToPost(string score)
     {        
-        ScoreToPost = stp;
+        ScoreToPost = score;
     }
 
 

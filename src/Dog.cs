@@ -27,10 +27,10 @@ public class Dog : MonoBehaviour
 		else transform.position = new Vector3(-decalageX, -0.85f,0f);
 		
 		// The marker sits at x -1 or 1, on the side the dog enters from.
-		Transform a1 = Instantiate(DogArrow, new Vector3(Speed > 0?-1f : 1f,-.5f,0), transform.rotation) as Transform;
-		a1.name = "BLABLALBLABLALBLA";
-		a1.parent = GameObject.Find("Props").transform;
-		DangerDog DangerScript = a1.GetComponent<DangerDog>();
+		Transform arrow = Instantiate(DogArrow, new Vector3(Speed > 0?-1f : 1f,-.5f,0), transform.rotation) as Transform;
+		arrow.name = "BLABLALBLABLALBLA";
+		arrow.parent = GameObject.Find("Props").transform;
+		DangerScript = arrow.GetComponent<DangerDog>();
 		DangerScript.switchTarget(transform);
 		
 		StartPos = transform.position;

@@ -9,20 +9,20 @@ public class GameBillingManager : MonoBehaviour
 	public const string NO_ADS = "no_ads";
 
 
-	private static bool ListnersAdded;
+	private static bool ListenersAdded;
 
 	
-	public static bool wantsToPurcharseNoAds;
+	public static bool wantsToPurchaseNoAds;
 	
 	private static bool _isInited = false;
 	
 	
 	public static void init()
 	{
-		if(ListnersAdded)
+		if(ListenersAdded)
 			return;
 		BillingStore.PurchaseAnswered += OnPurchaseAnswered;
-		ListnersAdded = true;
+		ListenersAdded = true;
 		_isInited = true;
 	}
 	

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class LogoAnim : MonoBehaviour {
 	
-	SpriteRenderer alpha;
+	SpriteRenderer spriteRenderer;
 	Color _color;
 	public float _a;
 	
@@ -20,8 +20,8 @@ public class LogoAnim : MonoBehaviour {
 	public void DelayedStart()
 	{
 		_color = new Color(1, 1, 1, 0);
-		alpha = GetComponent<SpriteRenderer>();
-        alpha.color = _color;
+		spriteRenderer = GetComponent<SpriteRenderer>();
+        spriteRenderer.color = _color;
         StartCoroutine("StartFade");
 	}
 	
@@ -45,7 +45,7 @@ public class LogoAnim : MonoBehaviour {
 			// frame covers about 3.3% of the remaining gap.
 			_a = Mathf.Lerp(_color.a, 1, Time.deltaTime * 2);
 			_color = new Color(1, 1, 1, _a);
-        	alpha.color = _color;	
+        	spriteRenderer.color = _color;	
 			
 			if(_a > .9){
 				// Cleared first so WaitAndLaunch starts only once.

@@ -21,7 +21,7 @@ public class Player2D : MonoBehaviour {
     
     public Transform groundCheck;
     
-    private float AccelerometerUpdateINterval = 1.0f / 60.0f;
+    private float AccelerometerUpdateInterval = 1.0f / 60.0f;
     private float LowPassKernelWidthInSeconds = 1.0f;
     private float LowPassFilterFactor;
     private Vector2 lowPassValue = Vector2.zero;
@@ -34,7 +34,7 @@ public class Player2D : MonoBehaviour {
     void Start()
     {
     	// 1/60 ÷ 1 ≈ 0.0167, so each filter call moves about 1.7% toward the current reading.
-    	LowPassFilterFactor = AccelerometerUpdateINterval / LowPassKernelWidthInSeconds; // tweakable
+    	LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds; // tweakable
     	_levelmanager = GameObject.Find("LevelManager").GetComponent<LevelManager>();
         groundCheck = transform.Find("groundCheck");
         
@@ -175,8 +175,8 @@ public class Player2D : MonoBehaviour {
         if (jumping)
         {
             anim.SetTrigger("Jumping");
-            Vector2 speed = new Vector2(rigidbody2D.velocity.x, 0);
-            rigidbody2D.velocity = speed;
+            Vector2 velocity = new Vector2(rigidbody2D.velocity.x, 0);
+            rigidbody2D.velocity = velocity;
             rigidbody2D.AddForce(new Vector2(0, jumpSpeed));
             jumping = false;
             

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class ToGraveYard : MonoBehaviour {
 	public Transform Tombe;
-	public ToGraveYard () {
-		
-	}
 	void OnCollisionEnter2D (Collision2D collision) {
 		Debug.Log("Collision");
 		Destroy(gameObject);
