@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules that the game's features rest on.</summary>
 public class RuleTests : GameTest
 {
     [Fact]

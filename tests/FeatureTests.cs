@@ -5,8 +5,8 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, from where the job starts in the game.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the game does, from where it starts in the game.</summary>
+public class FeatureTests : GameTest
 {
     [Fact]
     public void BootWritesDefaultsThenLoadsSavedProgress()
